@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Runtime.CompilerServices;
 using Gloomylynx;
 using RimWorld;
@@ -13,15 +14,21 @@ public class PatcherTests
     static readonly ThingDef Wall = new ThingDef { thingClass = typeof(GL_Building), building = new BuildingProperties() };
     static readonly ThingDef Lamp = new ThingDef { building = new BuildingProperties { canPlaceOverWall = true } };
 
+    static readonly StringWriter StartLog = new StringWriter();
+
     static PatcherTests()
     {
+        var console = Console.Out;
+        Console.SetOut(StartLog);
         RuntimeHelpers.RunClassConstructor(typeof(TantrumPatch).TypeHandle);
         RuntimeHelpers.RunClassConstructor(typeof(GloomyReplaceStuffFix.Patcher).TypeHandle);
+        Console.SetOut(console);
     }
 
     [Fact]
     public void LampMayBePlannedOverGLWallAndItsFrame()
     {
+        Assert.Contains("[GloomyReplaceStuffFix] Applied.", StartLog.ToString());
         Assert.True(GenConstruct.CanPlaceBlueprintOver(Lamp, Wall));
         Assert.True(GenConstruct.CanPlaceBlueprintOver(Lamp, new ThingDef { entityDefToBuild = Wall }));
     }
