@@ -51,15 +51,15 @@ namespace GloomyReplaceStuffFix
 
                 _glBuildingType = AccessTools.TypeByName(GLBuildingTypeName);
 
-                var h = new Harmony("local.GloomyReplaceStuffFix");
+                var harmony = new Harmony("local.GloomyReplaceStuffFix");
                 // Removes just that prefix method from the target, even though a different Harmony
                 // id installed it; other patches on the method stay.
-                h.Unpatch(target, gfPrefix);
+                harmony.Unpatch(target, gfPrefix);
 
-                var wrapper = AccessTools.Method(typeof(Patcher), nameof(KeepGLWallCompat));
-                h.Patch(
+                var prefix = AccessTools.Method(typeof(Patcher), nameof(KeepGLWallCompat));
+                harmony.Patch(
                     original: target,
-                    prefix: new HarmonyMethod(wrapper),
+                    prefix: new HarmonyMethod(prefix),
                     postfix: null);
 
                 Log.Message("[GloomyReplaceStuffFix] Applied.");
