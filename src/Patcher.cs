@@ -89,8 +89,7 @@ namespace GloomyReplaceStuffFix
 
             // Maps a blueprint or frame def to the def it will build, so planning over unfinished
             // GL walls is caught too.
-            var builtDef = GenConstruct.BuiltDefOf(oldDef);
-            var oldThingDef = builtDef as ThingDef;
+            var oldThingDef = GenConstruct.BuiltDefOf(oldDef) as ThingDef;
             if (oldThingDef == null)
             {
                 return true;
